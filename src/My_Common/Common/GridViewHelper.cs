@@ -1,0 +1,144 @@
+using System;
+using System.Data;
+using System.Collections.Generic;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace qualelor.Common
+{
+    public class GridViewHelper
+    {
+        /// <summary>
+        /// 获取GridView单元格的文本内容
+        /// </summary>
+        /// <param name="cell"></param>
+        /// <returns>单元格的文本内容</returns>
+        public static string GetCellText(TableCell cell)
+        {
+            string text = cell.Text;
+            if (!string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+            foreach (Control c in cell.Controls)
+            {
+                if (c != null && c is IButtonControl)
+                {
+                    IButtonControl bc = c as IButtonControl;
+                    text = bc.Text.Replace("\r\n", "").Trim();
+                    break;
+                }
+                else if (c != null && c is ITextControl)
+                {
+                    LiteralControl l = c as LiteralControl;
+                    if (l != null)
+                    {
+                        continue;
+                    }
+                    ITextControl tc = c as ITextControl;
+                    text = tc.Text.Replace("\r\n", "").Trim();
+                    break;
+                }
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// 设置岁单元格的文本内容
+        /// </summary>
+        /// <param name="cell"></param>
+        /// <param name="maxLen">最大长度</param>
+        public static void SetCellText(TableCell cell, int maxLen)
+        {
+            string text = cell.Text;
+            if (!string.IsNullOrEmpty(text))
+            {
+                cell.Text = StringPlus.GetStrPartly(text, maxLen);
+            }
+            foreach (Control c in cell.Controls)
+            {
+                if (c != null && c is IButtonControl)
+                {
+                    IButtonControl bc = c as IButtonControl;
+                    text = bc.Text.Replace("\r\n", "").Trim();
+                    bc.Text = StringPlus.GetStrPartly(text, maxLen);
+                    break;
+                }
+                else if (c != null && c is ITextControl)
+                {
+                    LiteralControl l = c as LiteralControl;
+                    if (l != null)
+                    {
+                        continue;
+                    }
+                    ITextControl tc = c as ITextControl;
+                    text = tc.Text.Replace("\r\n", "").Trim();
+                    if (tc is DataBoundLiteralControl)
+                    {
+                        cell.Text = StringPlus.GetStrPartly(text, maxLen);
+                        break;
+                    }
+                    tc.Text = StringPlus.GetStrPartly(text, maxLen);
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 把GridView转换成DataTable，没有实现数字列的转换，那样还要用到View
+        /// </summary>
+        /// <param name="gv"></param>
+        /// <returns></returns>
+        public static DataTable GridView2DataTable(GridView gv)
+        {
+            DataTable dt = new DataTable();
+            int rowIndex = 0;
+            List<string> columnName = new List<string>();
+            if (gv.ShowHeader || gv.Columns.Count > 0)
+            {
+                GridViewRow hr = gv.HeaderRow;
+                int columnCount = hr.Cells.Count;
+                for (int i = 0; i < columnCount; i++)
+                {
+                    string text = GridViewHelper.GetCellText(hr.Cells[i]);
+                    columnName.Add(text);
+                }
+                foreach (GridViewRow row in gv.Rows)
+                {
+                    if (row.RowType == DataControlRowType.DataRow)
+                    {
+                        DataRow drow = dt.NewRow();
+                        int cellIndex = 0;
+                        for (int i = 0; i < columnCount; i++)
+                        {
+                            string text = GridViewHelper.GetCellText(row.Cells[i]);
+                            if (!string.IsNullOrEmpty(text))
+                            {
+                                if (rowIndex == 0)
+                                {
+                                    string columName = columnName[i];
+                                    if (string.IsNullOrEmpty(columName))
+                                    {
+                                        continue;
+                                    }
+                                    if (dt.Columns.Contains(columName))
+                                    {
+                                        continue;
+                                    }
+                                    DataColumn dc = dt.Columns.Add();
+                                    dc.ColumnName = columName;
+                                    dc.DataType = typeof(string);
+                                }
+                                drow[cellIndex] = text;
+                                cellIndex += 1;
+                            }
+                        }
+                        rowIndex += 1;
+                        dt.Rows.Add(drow);
+                    }
+                }
+            }
+            return dt;
+        }
+    }
+}

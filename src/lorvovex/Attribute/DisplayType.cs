@@ -1,0 +1,8 @@
+namespace qualelor.asp.net.Controls
+{
+    public enum DisplayType
+    {
+        DropDownList,
+        TextBoxAndButton
+    }
+}
