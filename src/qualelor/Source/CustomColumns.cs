@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using qualelor.util;
 using System.ComponentModel;
 using System.Collections;
 using System.Drawing.Design;

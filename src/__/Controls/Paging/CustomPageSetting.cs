@@ -10,16 +10,6 @@ using System.Web.UI.WebControls;
 namespace qualelor.asp.net.Controls
 {
     /// <summary>
-    /// 分页行显示的位置
-    /// </summary>
-    public enum Position { Top, Bottom }
-
-    /// <summary>
-    /// 分页行显示的方式
-    /// </summary>
-    public enum DisplayType { TextBox, DropDownList }
-
-    /// <summary>
     /// 自定义分页设置
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
