@@ -18,8 +18,8 @@ namespace qualelor.asp.net.Controls
                 field.HeaderStyle.Width = 100;
                 field.ItemStyle.HorizontalAlign=HorizontalAlign.Left;
                 field.HeaderStyle.HorizontalAlign = HorizontalAlign.Left;
-                    field.HeaderStyle.Width = gv.CustomColumns.MultiChooseColumn.Width;
-                    field.ItemStyle.Width = gv.CustomColumns.MultiChooseColumn.Width;
+                    field.HeaderStyle.Width = gv.CustomColumns.NumberColumn.Width;
+                    field.ItemStyle.Width = gv.CustomColumns.NumberColumn.Width;
                 NumberColumnItemTemplate temp = new NumberColumnItemTemplate(gv);
                 field.ItemTemplate = temp;
                 field.HeaderText = "序号";
