@@ -68,9 +68,9 @@ namespace qualelor.asp.net.Controls
                 return;
             }
 
-            foreach (GridViewRow row in Owner.Rows)
+            if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                foreach (TableCell cell in row.Cells)
+                foreach (TableCell cell in e.Row.Cells)
                 {
                     GridViewHelper.SetCellText(cell, _manLen);
                 }
