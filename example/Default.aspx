@@ -60,6 +60,7 @@
 </script>
 <html>
 <head runat="server">
+    <meta charset="utf-8" />
     <title>GridViewEx</title>
 </head>
 <body>

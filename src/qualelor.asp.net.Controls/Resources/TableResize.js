@@ -21,7 +21,7 @@ function down(cell) {
     if (cell.style.cursor == "col-resize") {
         resizeCell = cell;
         resizeStartX = e.clientX;
-        resizeStartWidth = cell.offsetWidth;
+        resizeStartWidth = parseFloat(getComputedStyle(cell).width);
         e.preventDefault();
     }
 }
