@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 namespace qualelor.asp.net.Controls.Tests
@@ -14,8 +13,13 @@ namespace qualelor.asp.net.Controls.Tests
             WebForm page = WebForm.Open(WebForm.TestSite);
 
             Assert.Equal(new[] { "1", "", "1", "", "行1" }, page.Rows[0]);
-            Assert.Equal(new[] { "行1", "行2", "行3" }, page.Rows.Select(r => r[4]).ToArray());
+            Assert.Equal(new[] { "行1", "行2", "行3" }, page.Column(4));
             Assert.Matches("<th[^>]*>序号</th><th[^>]*><input[^>]*HeaderCheckBox[^<]*<label[^>]*>全选</label></th><th[^>]*>编号</th><th[^>]*>单选列</th><th[^>]*>名称</th>", page.Html);
+        }
+
+        private static WebForm GoTo(WebForm page, string text)
+        {
+            return page.Submit(page.Find("name=\"([^\"]+PageBox_Fentetix)\""), text, page.Find("name=\"([^\"]+)\" value=\"转到\""), "转到");
         }
 
         [Fact]
@@ -24,11 +28,11 @@ namespace qualelor.asp.net.Controls.Tests
             WebForm page = WebForm.Open(WebForm.TestSite);
             Assert.Matches("<table[^>]*id=\"Grid\"[^>]*>\\s*<tr[^>]*>\\s*<td[^>]*>页次", page.Html);
 
-            page = page.Submit(page.Find("name=\"([^\"]+PageBox_Fentetix)\""), "2", page.Find("name=\"([^\"]+)\" value=\"转到\""), "转到");
+            page = GoTo(page, "2");
             Assert.Equal("页次：2页/3页，共7条记录", page.PageInfo);
-            Assert.Equal(new[] { "行4", "行5", "行6" }, page.Rows.Select(r => r[4]).ToArray());
+            Assert.Equal(new[] { "行4", "行5", "行6" }, page.Column(4));
 
-            page = page.Submit(page.Find("name=\"([^\"]+PageBox_Fentetix)\""), "abc", page.Find("name=\"([^\"]+)\" value=\"转到\""), "转到");
+            page = GoTo(page, "abc");
             Assert.Equal("页次：1页/3页，共7条记录", page.PageInfo);
             Assert.Equal("行1", page.Rows[0][4]);
         }

@@ -12,18 +12,13 @@ namespace qualelor.asp.net.Controls.Tests
     /// </summary>
     public class ExamplePageTests
     {
-        private static string[] Column(WebForm page, int index)
-        {
-            return page.Rows.Select(r => r[index]).ToArray();
-        }
-
         [Fact]
         public void FirstPageShowsNumberedRowsWithCheckBoxAndRadio()
         {
             WebForm page = WebForm.Open(WebForm.Example);
 
-            Assert.Equal(new[] { "100", "101", "102", "103", "104" }, Column(page, 2));
-            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, Column(page, 1));
+            Assert.Equal(new[] { "100", "101", "102", "103", "104" }, page.Column(2));
+            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, page.Column(1));
             Assert.Equal(5, Regex.Matches(page.Html, "type=\"checkbox\" name=\"[^\"]+\\$ItemCheckBox\"").Count);
             Assert.Equal(5, Regex.Matches(page.Html, "type='radio' name='RadioColumnItem'").Count);
         }
@@ -42,7 +37,7 @@ namespace qualelor.asp.net.Controls.Tests
         {
             WebForm page = WebForm.Open(WebForm.Example).PostBack("Grid", "Page$3");
 
-            Assert.Equal(new[] { "110", "111" }, Column(page, 2));
+            Assert.Equal(new[] { "110", "111" }, page.Column(2));
             Assert.Equal("页次：3页/3页，共12条记录", page.PageInfo);
         }
 
@@ -71,11 +66,11 @@ namespace qualelor.asp.net.Controls.Tests
         public void ClickingAHeaderSortsAscendingThenDescending()
         {
             WebForm page = WebForm.Open(WebForm.Example).PostBack("Grid", "Sort$Score");
-            Assert.Equal(new[] { "51", "58", "60", "64", "70" }, Column(page, 5));
+            Assert.Equal(new[] { "51", "58", "60", "64", "70" }, page.Column(5));
             Assert.Contains("title=\"当前为升序排序\"", page.Html);
 
             page = page.PostBack("Grid", "Sort$Score");
-            Assert.Equal(new[] { "99", "95", "93", "88", "85" }, Column(page, 5));
+            Assert.Equal(new[] { "99", "95", "93", "88", "85" }, page.Column(5));
             Assert.Contains("title=\"当前为降序排序\"", page.Html);
         }
 
@@ -132,7 +127,7 @@ namespace qualelor.asp.net.Controls.Tests
             Assert.Equal("张三", page.Rows[0][3]);
 
             page = page.PostBack("Grid", "Page$2");
-            Assert.Equal(new[] { "第6位学生的备注..", "第7位学生的备注..", "第8位学生的备注..", "第9位学生的备注..", "第10位学生的备.." }, Column(page, 6));
+            Assert.Equal(new[] { "第6位学生的备注..", "第7位学生的备注..", "第8位学生的备注..", "第9位学生的备注..", "第10位学生的备.." }, page.Column(6));
         }
 
         [Fact]

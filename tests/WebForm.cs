@@ -104,6 +104,14 @@ namespace qualelor.asp.net.Controls.Tests
         }
 
         /// <summary>
+        /// 各数据行第index个单元格的文本
+        /// </summary>
+        public string[] Column(int index)
+        {
+            return Rows.Select(r => r[index]).ToArray();
+        }
+
+        /// <summary>
         /// 自定义分页行显示的当前页与记录数
         /// </summary>
         public string PageInfo
