@@ -22,10 +22,14 @@ function down(cell) {
         resizeCell = cell;
         resizeStartX = e.clientX;
         resizeStartWidth = parseFloat(getComputedStyle(cell).width);
+        document.onmousemove = move;
+        document.onmouseup = up;
         e.preventDefault();
     }
 }
 
 function up(cell) {
     resizeCell = null;
+    document.onmousemove = null;
+    document.onmouseup = null;
 }
