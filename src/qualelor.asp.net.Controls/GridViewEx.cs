@@ -353,7 +353,7 @@ namespace qualelor.asp.net.Controls
         {
             int result = base.CreateChildControls(dataSource, dataBinding);
 
-            if (dataSource.GetEnumerator().MoveNext())//不为空
+            if (dataSource != null && dataSource.GetEnumerator().MoveNext())//不为空
             {
                 OnCreateToolBoxRow();
                 OnCreateCustomPageRow();

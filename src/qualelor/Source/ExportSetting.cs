@@ -218,22 +218,21 @@ namespace qualelor.asp.net.Controls
 
         StateBag _statebag;
 
-        string _message;
+        string[] _message;
         #region IStateManager 成员
 
         void IStateManager.LoadViewState(object savedState)
         {
-            _message = _statebag[unExportColumnsKey].ToString();
             if (savedState != null)
             {
                 ((IStateManager)_statebag).LoadViewState(savedState);
             }
+            _message = (string[])_statebag[unExportColumnsKey];
         }
 
         object IStateManager.SaveViewState()
         {
-            if (!((System.Collections.IDictionary)_statebag).Contains(unExportColumnsKey) ||
-                _statebag.IsItemDirty(unExportColumnsKey))
+            if (!((System.Collections.IDictionary)_statebag).Contains(unExportColumnsKey))
             {
                 _statebag.Clear();
                 _statebag.Add(unExportColumnsKey, _message);

@@ -454,11 +454,11 @@ namespace qualelor.asp.net.Controls
 
         void IStateManager.LoadViewState(object savedState)
         {
-            this._message = this._statebag[CustomePagingKey].ToString();
             if (savedState != null)
             {
                 ((IStateManager)(this._statebag)).LoadViewState(savedState);
             }
+            this._message = (string)this._statebag[CustomePagingKey];
         }
 
         object IStateManager.SaveViewState()
