@@ -91,6 +91,7 @@ namespace qualelor.asp.net.Controls.Tests
 
             Assert.Equal("attachment", file.Response.Content.Headers.ContentDisposition.DispositionType);
             Assert.Equal("exportedgv" + extension, file.Response.Content.Headers.ContentDisposition.FileName);
+            Assert.StartsWith("<meta http-equiv='Content-Type' content='text/html; charset=gb2312'>", text);
             Assert.Contains("<td>111</td><td>Heidi</td><td>58</td>", text);
             Assert.Contains("第1位学生的备注，内容较长", text);
             Assert.DoesNotContain("城市", text);
@@ -103,7 +104,7 @@ namespace qualelor.asp.net.Controls.Tests
             WebForm file = Export("Pdf");
 
             Assert.Equal("application/pdf", file.Response.Content.Headers.ContentType.MediaType);
-            Assert.Contains("%PDF-", Encoding.ASCII.GetString(file.Body));
+            Assert.StartsWith("%PDF-", Encoding.ASCII.GetString(file.Body));
             Assert.Contains("%%EOF", Encoding.ASCII.GetString(file.Body));
         }
 

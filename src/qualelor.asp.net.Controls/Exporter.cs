@@ -62,7 +62,7 @@ namespace qualelor.asp.net.Controls
 
             //设置头部
             StringBuilder sbContent = new StringBuilder();
-            sbContent.AppendFormat("<meta   http-equiv='Content-Type';content='text/html';charset='{0}'>", ResponseEncoding.WebName);
+            sbContent.AppendFormat("<meta http-equiv='Content-Type' content='text/html; charset={0}'>", ResponseEncoding.WebName);
 
             resp.Write(sbContent);
             string outFile = HttpUtility.UrlEncode(ExportFileName + extension, ResponseEncoding);

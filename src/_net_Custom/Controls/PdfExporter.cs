@@ -27,10 +27,6 @@ namespace qualelor.asp.net.Controls
             try
             {
                 response.Clear();
-                StringBuilder sb = new StringBuilder();
-                sb.AppendFormat("<meta   http-equiv='Content-Type';content='text/html';charset='{0}'>",
-                ResponseEncoding.WebName);
-                response.Write(sb);
                 string fileName = HttpUtility.UrlEncode(this.ExportFileName + extension, ResponseEncoding);
                 response.AddHeader("content-disposition", string.Format("attachment;filename={0}", fileName));
                 response.Charset = ResponseEncoding.WebName;
