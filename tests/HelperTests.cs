@@ -1,3 +1,4 @@
+using System.Data;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using qualelor.Common;
@@ -25,6 +26,33 @@ namespace qualelor.asp.net.Controls.Tests
             cell.Controls.Add(button);
 
             Assert.Equal("查看", GridViewHelper.GetCellText(cell));
+        }
+
+        [Fact]
+        public void GridView2DataTableKeepsEachValueUnderItsHeader()
+        {
+            Assert.Empty(GridViewHelper.GridView2DataTable(new GridView()).Columns);
+
+            DataTable source = new DataTable();
+            source.Columns.Add("A");
+            source.Columns.Add("B");
+            source.Columns.Add("C");
+            source.Rows.Add("a1", "b1", "c1");
+            source.Rows.Add("a2", "b2", "c2");
+            GridView grid = new GridView();
+            grid.AutoGenerateColumns = false;
+            foreach (string[] field in new[] { new[] { "A", "名称" }, new[] { "B", "名称" }, new[] { "C", "城市" } })
+            {
+                BoundField column = new BoundField();
+                column.DataField = field[0];
+                column.HeaderText = field[1];
+                grid.Columns.Add(column);
+            }
+            grid.DataSource = source;
+            grid.DataBind();
+
+            DataTable table = GridViewHelper.GridView2DataTable(grid);
+            Assert.Equal(new object[] { "a2", "c2" }, table.Rows[1].ItemArray);
         }
     }
 }

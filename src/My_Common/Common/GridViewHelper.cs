@@ -94,7 +94,7 @@ namespace qualelor.Common
             DataTable dt = new DataTable();
             int rowIndex = 0;
             List<string> columnName = new List<string>();
-            if (gv.ShowHeader || gv.Columns.Count > 0)
+            if ((gv.ShowHeader || gv.Columns.Count > 0) && gv.HeaderRow != null)
             {
                 GridViewRow hr = gv.HeaderRow;
                 int columnCount = hr.Cells.Count;
@@ -108,30 +108,22 @@ namespace qualelor.Common
                     if (row.RowType == DataControlRowType.DataRow)
                     {
                         DataRow drow = dt.NewRow();
-                        int cellIndex = 0;
                         for (int i = 0; i < columnCount; i++)
                         {
                             string text = GridViewHelper.GetCellText(row.Cells[i]);
-                            if (!string.IsNullOrEmpty(text))
+                            string columName = columnName[i];
+                            //无标题或标题重复的列不导出
+                            if (string.IsNullOrEmpty(columName) || columnName.IndexOf(columName) != i)
                             {
-                                if (rowIndex == 0)
-                                {
-                                    string columName = columnName[i];
-                                    if (string.IsNullOrEmpty(columName))
-                                    {
-                                        continue;
-                                    }
-                                    if (dt.Columns.Contains(columName))
-                                    {
-                                        continue;
-                                    }
-                                    DataColumn dc = dt.Columns.Add();
-                                    dc.ColumnName = columName;
-                                    dc.DataType = typeof(string);
-                                }
-                                drow[cellIndex] = text;
-                                cellIndex += 1;
+                                continue;
                             }
+                            if (rowIndex == 0)
+                            {
+                                DataColumn dc = dt.Columns.Add();
+                                dc.ColumnName = columName;
+                                dc.DataType = typeof(string);
+                            }
+                            drow[columName] = text;
                         }
                         rowIndex += 1;
                         dt.Rows.Add(drow);
