@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace qualelor.asp.net.Controls.Tests
@@ -12,9 +13,26 @@ namespace qualelor.asp.net.Controls.Tests
         {
             WebForm page = WebForm.Open(WebForm.TestSite);
 
-            Assert.Equal(new[] { "1", "", "1", "", "行1" }, page.Rows[0]);
+            Assert.Equal(new[] { "1", "", "1", "", "行1", "描述3" }, page.Rows[0]);
             Assert.Equal(new[] { "行1", "行2", "行3" }, page.Column(4));
-            Assert.Matches("<th[^>]*>序号</th><th[^>]*><input[^>]*HeaderCheckBox[^<]*<label[^>]*>全选</label></th><th[^>]*>编号</th><th[^>]*>单选列</th><th[^>]*>名称</th>", page.Html);
+            Assert.Matches("<th[^>]*>序号</th><th[^>]*><input[^>]*HeaderCheckBox[^<]*<label[^>]*>全选</label></th><th[^>]*>编号</th><th[^>]*>单选列</th><th[^>]*><a[^>]*>名称</a></th>", page.Html);
+        }
+
+        [Fact]
+        public void SortKeepsToTheClickedColumnWhenNamesHoldOneAnotherOrADirection()
+        {
+            WebForm page = WebForm.Open(WebForm.TestSite).PostBack("Grid", "Sort$NAME_DESC");
+            Assert.Equal(new[] { "行7", "行5", "行3" }, page.Column(4));
+            Assert.Single(Regex.Matches(page.Html, "<img[^>]*WebResource"));
+
+            page = page.PostBack("Grid", "Sort$NAME");
+            Assert.Equal(new[] { "行1", "行2", "行3" }, page.Column(4));
+            Assert.Contains("title=\"当前为升序排序\"", page.Html);
+
+            page = page.PostBack("Grid", "Sort$NAME_DESC").PostBack("Grid", "Sort$NAME_DESC");
+            Assert.Equal(new[] { "行2", "行4", "行6" }, page.Column(4));
+            page = page.PostBack("Grid", "Sort$NAME_DESC");
+            Assert.Equal(new[] { "行7", "行5", "行3" }, page.Column(4));
         }
 
         private static WebForm GoTo(WebForm page, string text)

@@ -19,11 +19,12 @@
     void Grid_Bind()
     {
         DataTable table = new DataTable();
-        table.Columns.Add("Id", typeof(int));
-        table.Columns.Add("Name", typeof(string));
+        table.Columns.Add("ID", typeof(int));
+        table.Columns.Add("NAME", typeof(string));
+        table.Columns.Add("NAME_DESC", typeof(string));
         for (int i = 1; i <= 7; i++)
         {
-            table.Rows.Add(i, "行" + i);
+            table.Rows.Add(i, "行" + i, "描述" + i * 3 % 7);
         }
         DataSet set = new DataSet();
         set.Tables.Add(table);
@@ -36,10 +37,12 @@
     <form id="MainForm" runat="server">
         <qx:GridViewEx ID="Grid" runat="server" AutoGenerateColumns="false" PageSize="3">
             <Columns>
-                <asp:BoundField DataField="Id" HeaderText="编号" />
-                <asp:BoundField DataField="Name" HeaderText="名称" />
+                <asp:BoundField DataField="ID" HeaderText="编号" />
+                <asp:BoundField DataField="NAME" HeaderText="名称" SortExpression="NAME" />
+                <asp:BoundField DataField="NAME_DESC" HeaderText="描述" SortExpression="NAME_DESC" />
             </Columns>
             <CustomPage SelfMotion="true" CustomSupport="true" DisplayType="TextBoxAndButton" Position="Top" />
+            <AutoSortSetting AutoSort="true" />
             <CustomColumns>
                 <NumberColumn Visible="true" Width="40" Priority="1" />
                 <MultiChooseColumn Visible="true" Width="30" Priority="2" />

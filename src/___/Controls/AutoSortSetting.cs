@@ -46,10 +46,10 @@ namespace qualelor.asp.net.Controls
                         if (lbt == null)
                             continue;
                         lbt.ToolTip = _sortTip;
-                        if (Owner.AutoSortExpression.IndexOf(lbt.CommandArgument) > -1)
+                        if (IsSortedBy(lbt.CommandArgument))
                         {
                             string path = "";
-                            if (Owner.AutoSortExpression.IndexOf("DESC") > -1)
+                            if (Owner.AutoSortExpression.EndsWith(" DESC"))
                             {
                                 path = Owner.Page.ClientScript.GetWebResourceUrl(GetType(), "qualelor.asp.net.Controls.Resources.Desc.gif");
                             }
@@ -83,7 +83,7 @@ namespace qualelor.asp.net.Controls
             string sortExpression = Owner.AutoSortExpression;
             if (!string.IsNullOrEmpty(sortExpression))
             {
-                if (sortExpression.IndexOf(e.SortExpression) > -1)
+                if (IsSortedBy(e.SortExpression))
                 {
                     sortExpression = ChangeDirection(sortExpression);
                 }
@@ -103,21 +103,32 @@ namespace qualelor.asp.net.Controls
 
         protected string ChangeDirection(string sortExpression)
         {
-            if (sortExpression.IndexOf("ASC") > 0)
+            if (sortExpression.EndsWith(" ASC"))
             {
                 _sortTip = "当前为降序排序";
-                return sortExpression.Replace("ASC", "DESC");
+                return sortExpression.Substring(0, sortExpression.Length - 3) + "DESC";
             }
-            else if (sortExpression.IndexOf("DESC") > 0)
+            else if (sortExpression.EndsWith(" DESC"))
             {
                 _sortTip = "当前为升序排序";
-                return sortExpression.Replace("DESC", "ASC");
+                return sortExpression.Substring(0, sortExpression.Length - 4) + "ASC";
             }
             else
             {
                 _sortTip = "当前为升序排序";
                 return sortExpression + " ASC";
             }
+        }
+
+        /// <summary>
+        /// 指示当前是否按该排序表达式排序
+        /// </summary>
+        /// <param name="expression"></param>
+        /// <returns></returns>
+        private bool IsSortedBy(string expression)
+        {
+            string sortExpression = Owner.AutoSortExpression;
+            return sortExpression == expression || sortExpression == expression + " ASC" || sortExpression == expression + " DESC";
         }
 
         #region 供用户修改自动排序属性的的实现（供设计器使用）
