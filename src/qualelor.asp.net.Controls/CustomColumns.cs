@@ -42,7 +42,7 @@ namespace qualelor.asp.net.Controls
             set
             {
                 _nColumnSetting = value;
-                _settings.Add(_nColumnSetting as CustomColumnSetting);
+                _settings.Add(_nColumnSetting);
             }
         }
         [Description("CheckBox列的设置")]
@@ -56,7 +56,7 @@ namespace qualelor.asp.net.Controls
             set 
             {
                 _cbColumnSetting = value;
-                _settings.Add(_cbColumnSetting as CustomColumnSetting);
+                _settings.Add(_cbColumnSetting);
             }
         }
         [Description("单选列的设置")]
@@ -70,7 +70,7 @@ namespace qualelor.asp.net.Controls
             set
             {
                 _rbColumnSetting = value;
-                _settings.Add(_rbColumnSetting as CustomColumnSetting);
+                _settings.Add(_rbColumnSetting);
             }
         }
     }
@@ -80,7 +80,7 @@ namespace qualelor.asp.net.Controls
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public abstract class CustomColumnSetting : CustomSetting
     {
-        bool _showCheckBox;
+        bool _visible;
         int _width;
         CustomColumnAlign _align = CustomColumnAlign.Left;
         int _pos = 0;
@@ -97,8 +97,8 @@ namespace qualelor.asp.net.Controls
         [NotifyParentProperty(true)]
         public bool Visible
         {
-            get { return _showCheckBox; }
-            set { _showCheckBox = value; }
+            get { return _visible; }
+            set { _visible = value; }
         }
         [Description("自选列的宽度")]
         [Category("fentetix扩展")]

@@ -15,9 +15,9 @@ namespace qualelor.asp.net.Controls
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class CustomPageSetting : CustomSetting, IStateManager
     {
-        private const string CustomePagingKey = "CustomePaging";
+        private const string CustomPagingKey = "CustomePaging";
 
-        private bool _aotuPage = false;
+        private bool _autoPage = false;
         private bool _customSupport = false;
 
         private StateBag _statebag;
@@ -35,7 +35,7 @@ namespace qualelor.asp.net.Controls
         {
             if (Owner != null)
             {
-                if(_aotuPage)
+                if(_autoPage)
                 {
                     Owner.AllowPaging = true;
                 }
@@ -51,20 +51,19 @@ namespace qualelor.asp.net.Controls
                 return;
             if ( dataSource == null)
                 return;
-            int pageSize = Owner.PageSize;  //获取一页显示的记录数
             int pageCount = Owner.PageCount; //获取总页数
-            int currentePageIndex = Owner.PageIndex + 1; //获取当前页索引
+            int currentPageIndex = Owner.PageIndex + 1; //获取当前页索引
             for (int i = 1; i <= pageCount; i++)
             {
                 this.pageList.Items.Add(new ListItem("第"+i.ToString() + "页", i.ToString()));
             }
             //设置下拉列表显示
-            this.pageList.SelectedValue = currentePageIndex.ToString();
+            this.pageList.SelectedValue = currentPageIndex.ToString();
             //设置文本框显示
-            this.pageBox.Text = currentePageIndex.ToString();
+            this.pageBox.Text = currentPageIndex.ToString();
             this.lblRowsCount.Text = dataSource.Rows.Count.ToString();
             this.lblPageCount.Text = pageCount.ToString();
-            this.lblCurrentPage.Text = currentePageIndex.ToString();
+            this.lblCurrentPage.Text = currentPageIndex.ToString();
 
             #region 设置自定义导航按钮状态
 
@@ -185,7 +184,7 @@ namespace qualelor.asp.net.Controls
         private LinkButton btnLast = null;
         private DropDownList pageList=null;
         private TextBox pageBox = null;
-        private Button confimBtn= null;
+        private Button confirmBtn= null;
         
         #endregion
 
@@ -242,9 +241,9 @@ namespace qualelor.asp.net.Controls
             this.pageBox.ID = "PageBox_Fentetix";
             this.pageBox.Width = 40;
 
-            this.confimBtn = new Button();
-            this.confimBtn.Text = "转到";
-            this.confimBtn.Click += new EventHandler(confimBtn_Click);
+            this.confirmBtn = new Button();
+            this.confirmBtn.Text = "转到";
+            this.confirmBtn.Click += new EventHandler(confirmBtn_Click);
 
             row.MergeStyle(_customPageRowStyle);
 
@@ -310,7 +309,7 @@ namespace qualelor.asp.net.Controls
             else
             { 
                 cell.Controls.Add(this.pageBox);
-                cell.Controls.Add(this.confimBtn);
+                cell.Controls.Add(this.confirmBtn);
             }
             row.Cells.Add(cell);
 
@@ -325,7 +324,7 @@ namespace qualelor.asp.net.Controls
                 table.Rows.Add(row);
             }
         }
-        private void confimBtn_Click(object sender, EventArgs e)
+        private void confirmBtn_Click(object sender, EventArgs e)
         {
             Button btn = sender as Button;
             if (btn != null)
@@ -354,7 +353,7 @@ namespace qualelor.asp.net.Controls
         //响应GridView的自动分页
         private void Owner_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
-            if(_aotuPage)
+            if(_autoPage)
             {
                 Owner.PageIndex = e.NewPageIndex; //设置为新的索引
                 Owner.OnBind();//重新绑定数据
@@ -386,11 +385,11 @@ namespace qualelor.asp.net.Controls
         {
             get
             {
-                return _aotuPage;
+                return _autoPage;
             }
             set
             {
-                _aotuPage = value;
+                _autoPage = value;
             }
         }
 
@@ -458,15 +457,15 @@ namespace qualelor.asp.net.Controls
             {
                 ((IStateManager)(this._statebag)).LoadViewState(savedState);
             }
-            this._message = (string)this._statebag[CustomePagingKey];
+            this._message = (string)this._statebag[CustomPagingKey];
         }
 
         object IStateManager.SaveViewState()
         {
-            if (!((IDictionary)this._statebag).Contains(CustomePagingKey) || this._statebag.IsItemDirty(CustomePagingKey))
+            if (!((IDictionary)this._statebag).Contains(CustomPagingKey) || this._statebag.IsItemDirty(CustomPagingKey))
             {
                 this._statebag.Clear();
-                this._statebag.Add(CustomePagingKey, this._message);
+                this._statebag.Add(CustomPagingKey, this._message);
             }
             return ((IStateManager)(this._statebag)).SaveViewState();
         }

@@ -34,7 +34,7 @@ namespace qualelor.asp.net.Controls
     public class TrimLongStrSetting : CustomSetting
     {
         private bool _support = false;
-        private int _manLen = 100;
+        private int _maxLength = 100;
 
         protected override void RegisterGridViewEvent()
         {
@@ -56,7 +56,7 @@ namespace qualelor.asp.net.Controls
             {
                 foreach (TableCell cell in row.Cells)
                 {
-                    GridViewHelper.SetCellText(cell, _manLen);
+                    GridViewHelper.SetCellText(cell, _maxLength);
                 }
             }
         }
@@ -72,7 +72,7 @@ namespace qualelor.asp.net.Controls
             {
                 foreach (TableCell cell in e.Row.Cells)
                 {
-                    GridViewHelper.SetCellText(cell, _manLen);
+                    GridViewHelper.SetCellText(cell, _maxLength);
                 }
             }
         }
@@ -101,11 +101,11 @@ namespace qualelor.asp.net.Controls
         {
             get
             {
-                return _manLen;
+                return _maxLength;
             }
             set
             {
-                _manLen = value;
+                _maxLength = value;
             }
         }
 

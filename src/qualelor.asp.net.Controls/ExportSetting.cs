@@ -106,7 +106,6 @@ namespace qualelor.asp.net.Controls
         private TableCell CreateToolBoxCell(Table table)
         {
             TableCell cell = new TableCell();
-            TableRow tr = table.Rows[0];
             if (Owner.HeaderRow != null)
             {
                 cell.ColumnSpan = Owner.HeaderRow.Cells.Count;
@@ -146,7 +145,6 @@ namespace qualelor.asp.net.Controls
             }
             if (_exportPdf)
             {
-                LinkButton lb = new LinkButton();
                 dropList.Items.Add(new ListItem("Pdf", "Pdf"));
                 hasSetting = true;
             }
@@ -180,16 +178,16 @@ namespace qualelor.asp.net.Controls
                     switch (t)
                     {
                         case "Excel":
-                            IExporter ietor = new ExcelExporter(Encoding.GetEncoding("gb2312"), _exportFileName);
-                            ExporterHelper.Export(Owner, ietor);
+                            IExporter excelExporter = new ExcelExporter(Encoding.GetEncoding("gb2312"), _exportFileName);
+                            ExporterHelper.Export(Owner, excelExporter);
                             break;
                         case "Word":
-                            IExporter weitor = new WordExporter(Encoding.GetEncoding("gb2312"), _exportFileName);
-                            ExporterHelper.Export(Owner, weitor);
+                            IExporter wordExporter = new WordExporter(Encoding.GetEncoding("gb2312"), _exportFileName);
+                            ExporterHelper.Export(Owner, wordExporter);
                             break;
                         case "Pdf":
-                            IExporter peitor = new PdfExporter(Encoding.GetEncoding("gb2312"), _exportFileName);
-                            ExporterHelper.Export(Owner, peitor);
+                            IExporter pdfExporter = new PdfExporter(Encoding.GetEncoding("gb2312"), _exportFileName);
+                            ExporterHelper.Export(Owner, pdfExporter);
                             break;
                     }
                 }

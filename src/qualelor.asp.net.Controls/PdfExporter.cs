@@ -38,7 +38,7 @@ namespace qualelor.asp.net.Controls
                 iTextSharp.text.pdf.PdfWriter.GetInstance(doc, response.OutputStream);
                 doc.Open();
                 BaseFont bf = BaseFont.CreateFont("C:\\WINDOWS\\Fonts\\simsun.ttc,1", BaseFont.IDENTITY_H, BaseFont.NOT_EMBEDDED);
-                iTextSharp.text.Font FontChinese = new iTextSharp.text.Font(bf, 9, iTextSharp.text.Font.NORMAL, new BaseColor(0, 0, 0));
+                iTextSharp.text.Font FontChinese = new iTextSharp.text.Font(bf, 9, iTextSharp.text.Font.NORMAL, BaseColor.Black);
                 if (dt.Columns.Count == 0) { return; }
                 List<DataColumn> removeColumns = new List<DataColumn>();
                 foreach (DataColumn cl in dt.Columns)

@@ -18,8 +18,8 @@ namespace qualelor.asp.net.Controls
 
         private void Owner_CreateColumnEvent(ICollection col)
         {
-            ArrayList _col = col as ArrayList;
-            AddColumn(_col);
+            ArrayList list = col as ArrayList;
+            AddColumn(list);
         }
         private void AddColumn(ArrayList col)
         {

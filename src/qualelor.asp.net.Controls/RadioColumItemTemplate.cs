@@ -27,11 +27,11 @@ namespace qualelor.asp.net.Controls
         }
         private void l_DataBinding(object sender, EventArgs e)
         {
-            HtmlGenericControl Label1 = sender as HtmlGenericControl;
-            if (Label1 != null)
+            HtmlGenericControl control = sender as HtmlGenericControl;
+            if (control != null)
             {
-                GridViewRow container = (GridViewRow)Label1.NamingContainer;
-                Label1.InnerHtml = "<input type='radio' name='" + RadioButtonItemId + "' value='" + container.DataItemIndex + "'/>";
+                GridViewRow container = (GridViewRow)control.NamingContainer;
+                control.InnerHtml = "<input type='radio' name='" + RadioButtonItemId + "' value='" + container.DataItemIndex + "'/>";
             }
         }
         #endregion

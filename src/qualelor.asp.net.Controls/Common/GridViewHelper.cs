@@ -93,7 +93,7 @@ namespace qualelor.Common
         {
             DataTable dt = new DataTable();
             int rowIndex = 0;
-            List<string> columnName = new List<string>();
+            List<string> columnNames = new List<string>();
             if ((gv.ShowHeader || gv.Columns.Count > 0) && gv.HeaderRow != null)
             {
                 GridViewRow hr = gv.HeaderRow;
@@ -101,7 +101,7 @@ namespace qualelor.Common
                 for (int i = 0; i < columnCount; i++)
                 {
                     string text = GridViewHelper.GetCellText(hr.Cells[i]);
-                    columnName.Add(text);
+                    columnNames.Add(text);
                 }
                 foreach (GridViewRow row in gv.Rows)
                 {
@@ -111,19 +111,19 @@ namespace qualelor.Common
                         for (int i = 0; i < columnCount; i++)
                         {
                             string text = GridViewHelper.GetCellText(row.Cells[i]);
-                            string columName = columnName[i];
+                            string columnName = columnNames[i];
                             //无标题或标题重复的列不导出
-                            if (string.IsNullOrEmpty(columName) || columnName.IndexOf(columName) != i)
+                            if (string.IsNullOrEmpty(columnName) || columnNames.IndexOf(columnName) != i)
                             {
                                 continue;
                             }
                             if (rowIndex == 0)
                             {
                                 DataColumn dc = dt.Columns.Add();
-                                dc.ColumnName = columName;
+                                dc.ColumnName = columnName;
                                 dc.DataType = typeof(string);
                             }
-                            drow[columName] = text;
+                            drow[columnName] = text;
                         }
                         rowIndex += 1;
                         dt.Rows.Add(drow);
