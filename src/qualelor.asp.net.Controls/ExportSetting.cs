@@ -103,7 +103,7 @@ namespace qualelor.asp.net.Controls
             }
         }
 
-        private TableCell CreateToolBoxCell(Table table)
+        private TableCell CreateToolBoxCell()
         {
             TableCell cell = new TableCell();
             if (Owner.HeaderRow != null)
@@ -123,7 +123,7 @@ namespace qualelor.asp.net.Controls
                 return;
 
             row.MergeStyle(_toolBoxRowStyle);
-            TableCell cell = CreateToolBoxCell(table);
+            TableCell cell = CreateToolBoxCell();
 
             dropList.Items.Clear();
             dropList.Items.Add("选择导出类型");
